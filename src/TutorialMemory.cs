@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+using System.Collections.Generic;
+using System.Security.Permissions;
+
+public class TutorialMemory : MonoBehaviour {
+	
+	/// <summary>
+	/// Static so finished tutorials stay remembered across scene loads; it is created once by the
+	/// first Awake.
+	/// </summary>
+	public static Dictionary<string, bool> TutMemoryComplite;
+
+	void Awake() {
+		if (TutMemoryComplite==null){
+			TutMemoryComplite=new Dictionary<string, bool>();
+		}
+	}
+
+	public void Tut_Event(string str) {
+		TutEvent.Send(str);
+	}
+}
