@@ -395,7 +395,7 @@ public static class GameCore
                 isBuyed = GetGems() > 0 && GemsLog > 0;
                 if (isBuyed)
                 {
-                    if (TransLog > long.MaxValue)
+                    if (TransLog > 0)
                         AddCoins(TransLog);
                     AddGems(-GemsLog);
                     TransLog = 0;
@@ -678,7 +678,7 @@ public static class GameCore
 #region Soft Server
             try
             {
-                if (Client.Connect(testing))
+                if (Client.Connect(PlayerPrefs.GetString("Server", testing)))
                 {
                     Debug.Log("Соединяю.");
                     string mass = Client.TakeMess();

@@ -1,14 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
-public class ShopAndArtefats : MonoBehaviour {
+public class ShopAndArtefats : WindowControl {
 	public SaloonMain SM;
 	private AudioSource ASrc;
 	public AudioClip Aclip;
 	public AudioClip Artclip;
 	public TextMesh[] textMesh;
 	public ActiveDeactive[] acrdeact;
-	public EnumBuild typeWin;
-	public ButtonAction backClose;
 	public GameObject[] saleOn;
 	void Start () {
 		ASrc=GameCore.ASource;

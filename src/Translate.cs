@@ -74,6 +74,15 @@ public class Translate : WindowControl {
 		buildText[2].text=string.Format(txt[2],GameCore.GemsLog,GameCore.getLongSmall(GameCore.TransLog,1000000ul));
 	}
 
+	public void Convert(){
+		EnumBuy next=GameCore.LastBuyNocComplite;
+		if (GameCore.Buy(EnumBuy.Trans) && next!=EnumBuy.Null)
+			GameCore.Buy(next);
+		if (Window_Controller.Instance!=null && Window_Controller.Instance.winNow==this)
+			Window_Controller.Instance.CloseNowWindow();
+		else Close(true);
+	}
+
 	void FixedUpdate () {
 
 	}

@@ -30,6 +30,14 @@ Dictionary<string, WindowMain> Windowshash = new Dictionary<string, WindowMain>(
 
 	public void OpenWindow(string winName) {
 		CloseNowWindow();
+		if ( winName == "ConvertGems" && buildForNextWindow != null ) {
+			// The exchange is told the coins still lacking and, once made, completes this purchase.
+			GameCore.activeBuild = buildForNextWindow;
+			GameCore.activeBuildParent = buildForNextWindow.ParentBuild;
+			GameCore.LastBuyNocComplite = buybefore < 0 ? EnumBuy.Build : (EnumBuy)buybefore;
+			GameCore.TempCountForBuy = ( buybefore < 0 ? buildForNextWindow.RepairCost() : GameCore.GetBuy( GameCore.LastBuyNocComplite ) ) - (long)GameCore.GetCoins();
+			buildForNextWindow = null;
+			}
 		if ( Windowshash.ContainsKey( winName ) ) {
 			winNow = Windowshash[ winName ];
 			winNow.Open();

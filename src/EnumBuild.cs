@@ -1,0 +1,1 @@
+public enum EnumBuild { Mine, Artefacts, Skill, Shop, Translated, Menu, Statistic, MessageBuyBuild, MessageUpBuild }

@@ -1,0 +1,5 @@
+public static class NativesPluginControl {
+	public static void InitConnect() {
+		GooglePlayConnection.Instance.Connect();
+	}
+}
