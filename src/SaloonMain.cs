@@ -170,6 +170,7 @@ public class SaloonMain : MonoBehaviour {
 		if (bLvlUpAnim) {
 			animUp.SetActive(true);
 		}
+		Retext();
 		if (thisChar.skillLVL >= thisChar.lvlMax && Achivmient.Length > charSelect) {
 			Debug.LogWarning(thisChar.idName + ":FullUpgrade");
             if (GooglePlayConnection.CheckState())

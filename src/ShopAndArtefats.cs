@@ -54,7 +54,7 @@ public class ShopAndArtefats : WindowControl {
 			ReText();
 		} else {
 			// Too few gems switches this window to the gem shop (id 3) and redraws it.
-			SM.SendMessage("GetWindowShop",3);
+			typeWin=EnumBuild.Shop;
 			OnEnable();
 		}
 	}
