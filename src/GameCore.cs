@@ -693,13 +693,11 @@ public static class GameCore
 #endif
                         Client.SendMess(string.Format(addstr + "\n{0}\n{1}", ID, Password));
                         string mass2 = "next";
-                        string toSend;
                         while (!(mass2).Contains("Updated"))
                             switch ((mass2 = Client.TakeMess()))
                         {
                             case "GetData":
-                                toSend = System.Text.Encoding.Unicode.GetString(SaveSaveServer());
-                                savedata = Client.Base64Encode(toSend);
+                                savedata = Convert.ToBase64String(SaveSaveServer());
                                 Client.SendMess(savedata);
                                 break;
                             case "Load":
@@ -709,7 +707,7 @@ public static class GameCore
                                 savedata = STR.Replace("Updated", string.Empty);
                                 string t = Client.Base64Decode(savedata);
                                 if(t!=null)
-                                LoadSaveServer(System.Text.Encoding.Unicode.GetBytes(t));
+                                LoadSaveServer(Convert.FromBase64String(savedata));
 
                                 result = true;
                             GIVEMYWALLET();

@@ -789,7 +789,7 @@ public class GamePlayScript : MonoBehaviour {
         // into the next hit.
         if (autoClkTimer < 0){ autoClkTimer += autoclk; Shot((int)(dam * autodam),1); }
 
-        if (Input.GetKeyDown(KeyCode.LeftArrow)){Load(GameCore.rockSel = (byte) (GameCore.rockSel-1));}
+        if (Input.GetKeyDown(KeyCode.LeftArrow)){Load(GameCore.rockSel-1);}
         if (Input.GetKeyDown(KeyCode.RightArrow)){Load(GameCore.rockSel = (byte) (GameCore.rockSel+1));}
         if (Input.GetKeyDown(KeyCode.Space)){Shot(dam,0);}
 

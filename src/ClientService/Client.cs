@@ -139,7 +139,6 @@ namespace ClientService
                     }
                     finally
                     {
-                        connectWait.Close();
 
                     }
 
