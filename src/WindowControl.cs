@@ -23,6 +23,12 @@ public class WindowControl : WindowMain {
 		gameObject.SetActive(true);
 	}
 
+	// Window_Controller opens the shop by the name of its gem page.
+	public override void Open() {
+		if (winName == "ShopGems") SetWindow(EnumBuild.Shop);
+		base.Open();
+	}
+
 	// These windows have no building texts.
 	public override void ReDraw() {
 	}

@@ -297,9 +297,10 @@ public class RuleTests : GameTest
     public void Build_LevelsUpOnlyAtTimerEnd_ChildNeverPassesParent()
     {
         Camp(); Coins = 10000; Gems = 0;
+        Click("ArtefactsButton"); Click("BackButton");
         Click("Mill"); Click("BuyButton");
         Click("Mill"); Click("SkipButton");
-        Assert.True(On("ShopGems"));
+        Assert.True(On("ShopGems") && On("ShopPage"));
         B("Mill").TimeIs.timer = 0.1f;
         Host.RunFrames(4);
         Assert.Equal(0, B("Mill").GetLVL());
