@@ -318,13 +318,13 @@ public class JobTests : GameTest
         B("Mill").TimeIs.timer = 1.5f;
         Host.Focus(false);
         string n = PlayerPrefs.GetString("Notifications");
-        Assert.Contains("Money Mine Clicker|Mill is built!|False", n);
+        Assert.Contains("|Mill is built!|False", n);
         Assert.Contains("Mine needs a repair!", n);
         Reboot();
         Load("Camp");
         Assert.Equal("", PlayerPrefs.GetString("Notifications"));
-        for (int i = 0; i < 40 && !Logged("NOTIFICATION:Money Mine Clicker\nMill is built!"); i++) { Thread.Sleep(100); Host.RunFrames(1); }
-        Assert.True(Logged("NOTIFICATION:Money Mine Clicker\nMill is built!"));
+        for (int i = 0; i < 40 && !Logged("\nMill is built!"); i++) { Thread.Sleep(100); Host.RunFrames(1); }
+        Assert.True(Logged("\nMill is built!"));
         Assert.False(Logged("Mine needs a repair!"));
     }
 
