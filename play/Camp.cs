@@ -53,6 +53,7 @@ public static partial class Scenes
         Btn("SkipButton", upBuild.gameObject, 0, -4, S(wcg, "BuyUp"));
         var mineBuild = Bw("MineBuild");
         Btn("MineUpButton", mineBuild.gameObject, 0, -4, S(wcg, "BuildBuy"));
+        Btn("MineSkipButton", mineBuild.gameObject, 2, -4, S(wcg, "BuyUp"));
         var inBuild = Bw("ShopInBuild");
         Btn("LevelUpButton", inBuild.gameObject, 0, -4, S(wcg, "BuildBuy"));
         for (int i = 0; i < 3; i++) Btn("Spec" + (i + 1), inBuild.gameObject, 2, 0 - i, S(wcg, "BuySpec", i));

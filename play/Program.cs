@@ -65,6 +65,8 @@ send NAME METHOD [VALUE] | gui LABEL | focus off|on | show | quit | help";
             case "focus": Host.Focus(arg != "off"); break;
             case "show": Show(); break;
             case "quit":
+                // The MainMenu saves nothing: the player just closes the app there.
+                if (Host.SceneName == "MainMenu") { Application.Quit(); return false; }
                 // As Escape twice in the Camp: the first QuitGame may only show the toast.
                 if (Scenes.Find("MainScript") == null) Host.LoadScene("Camp");
                 Scenes.Find("MainScript").SendMessage("QuitGame");

@@ -1527,7 +1527,10 @@ public static class GameCore
             tempDelim = 1.5f;
         }
 
-        return Mathf.CeilToInt(grc / tempDelim);
+        int g = Mathf.CeilToInt(grc / tempDelim);
+        while ((long)GemsToCoin(g) < a)
+            g++;
+        return g;
     }
 
     public static ulong GemsToCoin(int g)

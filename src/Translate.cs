@@ -76,8 +76,8 @@ public class Translate : WindowControl {
 
 	public void Convert(){
 		EnumBuy next=GameCore.LastBuyNocComplite;
-		if (GameCore.Buy(EnumBuy.Trans) && next!=EnumBuy.Null)
-			GameCore.Buy(next);
+		if (GameCore.Buy(EnumBuy.Trans) && next!=EnumBuy.Null && GameCore.Buy(next) && GameCore.Trening && next==EnumBuy.Build && Window_Controller.Instance.buybefore==0)
+			TutEvent.Send("BuildBuy_" + GameCore.activeBuild.name);
 		if (Window_Controller.Instance!=null && Window_Controller.Instance.winNow==this)
 			Window_Controller.Instance.CloseNowWindow();
 		else Close(true);

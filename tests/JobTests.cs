@@ -242,14 +242,17 @@ public class JobTests : GameTest
         Assert.Contains("Stars: 7", t);
     }
 
-    [Fact]
-    public void J11_Tutorial_CampLessonStepsToTheEnd()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void J11_Tutorial_CampLessonStepsToTheEnd(bool exchange)
     {
-        Load("Camp"); Coins = 100;
+        Load("Camp"); Coins = exchange ? 40UL : 100UL;
         Assert.True(On("HintStart") && !On("TutBuyMillHint"));
         Click("Mill");
         Assert.True(On("TutBuyMillHint") && !On("HintStart"));
         Click("BuyButton");
+        if (exchange) Click("ConvertButton");
         Assert.False(On("TutBuyMill"));
         Assert.True(On("TutWaitMillHint"));
         B("Mill").TimeIs.timer = 0.05f;

@@ -158,6 +158,8 @@ public class RuleTests : GameTest
     [InlineData(-5L, 1, 1000UL)]
     [InlineData(9999L, 10, 11000UL)]
     [InlineData(32999L, 30, 36000UL)]
+    [InlineData(33000L, 30, 36000UL)]
+    [InlineData(213200L, 165, 214499UL)]
     [InlineData(36000L, 30, 36000UL)]
     [InlineData(91000L, 70, 91000UL)]
     [InlineData(280000L, 200, 280000UL)]
