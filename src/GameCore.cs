@@ -1528,6 +1528,8 @@ public static class GameCore
         }
 
         int g = Mathf.CeilToInt(grc / tempDelim);
+        while (g > 1 && (long)GemsToCoin(g - 1) >= a)
+            g--;
         while ((long)GemsToCoin(g) < a)
             g++;
         return g;

@@ -162,6 +162,7 @@ public class RuleTests : GameTest
     [InlineData(213200L, 165, 214499UL)]
     [InlineData(36000L, 30, 36000UL)]
     [InlineData(91000L, 70, 91000UL)]
+    [InlineData(94900L, 73, 94900UL)]
     [InlineData(280000L, 200, 280000UL)]
     [InlineData(750000L, 500, 750000UL)]
     public void Exchange_CoinAndGemBands(long coins, int gems, ulong back)
