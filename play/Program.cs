@@ -17,7 +17,8 @@ send NAME METHOD [VALUE] | gui LABEL | focus off|on | show | quit | help";
     {
         Scenes.Register();
         Host.LoadScene("Camp");
-        Console.WriteLine("Camp loaded; type help for the commands. Prefs: " + System.IO.Path.GetFullPath(PlayerPrefs.FilePath));
+        Host.RunFrames(1);
+        Console.WriteLine(Host.SceneName + " loaded; type help for the commands. Prefs: " + System.IO.Path.GetFullPath(PlayerPrefs.FilePath));
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
