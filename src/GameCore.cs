@@ -113,7 +113,7 @@ public static class GameCore
     public static string TimeLeftSale()
     {
         var dif = SaleEndDate - DateTime.Now;
-        if (dif.Minutes < 0) SaleTime = false;
+        if (dif.TotalMinutes < 0) SaleTime = false;
         return string.Format("{0:00}:{1:00}:{2:00}", dif.Days, dif.Hours, dif.Minutes);
     }
     public static bool anticheatCLK()
@@ -1029,7 +1029,7 @@ public static class GameCore
             x.LoadState(string.Format("{0}:{1}:{2}:{3}:{4}:{5}",
                 timer,
                 lUpTimer,
-                PlayerPrefs.GetInt("Промывка",PlayerPrefs.GetInt("Промывкаа_BUYED", 0)),
+                PlayerPrefs.GetInt("Промывка",PlayerPrefs.GetInt("Промывка_BUYED", 0)),
                 PlayerPrefs.GetInt("gemsPrecentLevel" , 0),
                 PlayerPrefs.GetInt("profitPrecentLevel", 0),
                 PlayerPrefs.GetInt("artefactPrecentLevel" , 0)
@@ -1562,7 +1562,7 @@ public static class GameCore
         {
             tempDelim = 1.5f;
         }
-        return (ulong)(coinPerGem[GetBuild("Mine").GetLVL()] * g * tempDelim);
+        return (ulong)((long)coinPerGem[GetBuild("Mine").GetLVL()] * g * tempDelim);
     }
 
     public static int gemsmaxcoin(int n)

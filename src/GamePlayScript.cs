@@ -352,12 +352,11 @@ public class GamePlayScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clamps id to the range 0 to UE, the highest unlocked rock. The second check only catches ids
-    /// above Length, not id equal to Length.
+    /// Clamps id to the range 0 to UE, the highest unlocked rock; an id past the last rock becomes 0.
     /// </summary>
     public void Load(int id){
         id = Mathf.Max(Mathf.Min(id,UE),0);
-        if (id > AllRocks.Length){ id = 0; }
+        if (id >= AllRocks.Length){ id = 0; }
 
         rockArrow = AllRocks[id];
         rock.GetFrom(rockArrow);
@@ -631,7 +630,7 @@ public class GamePlayScript : MonoBehaviour {
         float rnd = Random.value;
         brokeForGems++;
 
-        if (rnd < percent || brokeForGems > Mathf.CeilToInt(1/percent))
+        if (rnd < percent || brokeForGems > Mathf.Ceil(1/percent))
         {
             if (GameCore.gemsTime <= 0)
             {
@@ -651,7 +650,7 @@ public class GamePlayScript : MonoBehaviour {
     }
     bool dropArtf(float percent){
         brokeForArt++;
-        if (Random.value < percent || brokeForArt > Mathf.CeilToInt(1/percent))
+        if (Random.value < percent || brokeForArt > Mathf.Ceil(1/percent))
         {
             if (GameCore.artTime <= 0)
             {
@@ -775,8 +774,8 @@ public class GamePlayScript : MonoBehaviour {
                 ray = Camera.main.ScreenPointToRay(Input.touches[i].position);
                 if (Physics.Raycast(ray, out hit, 100.0F)) {
                     if (hit.transform == transform) {
-                        Shot(dam, 0);
                         pointHit = hit.point;
+                        Shot(dam, 0);
                     }
                 }
             }

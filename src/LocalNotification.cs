@@ -141,8 +141,8 @@ internal class LocalNotification : MonoBehaviour
         string notificationsdata = string.Empty;
         foreach (KeyValuePair<int, notification> a in instantiate.notificationID)
         {
-            // '?' separates records, and LoadNotification splits on it. The trailing one is
-            // trimmed below.
+            // '?' separates records, and LoadNotification splits on the one after each record's
+            // closing True or False. The trailing one is trimmed below.
             notificationsdata += a.Value.ToString() + "?";
         }
 
@@ -159,8 +159,9 @@ internal class LocalNotification : MonoBehaviour
 
         if (PlayerPrefs.HasKey("Notifications"))
         {
-            // RemoveEmptyEntries makes an empty saved string yield no records.
-            string[] data = PlayerPrefs.GetString("Notifications").Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
+            // A '?' in a title or message is not followed by the record's end, so it stays in the
+            // record. An empty saved string yields one empty record, which the check below skips.
+            string[] data = System.Text.RegularExpressions.Regex.Split(PlayerPrefs.GetString("Notifications"), @"(?<=\|(?:True|False))\?");
             foreach (string a in data)
             {
                 // Stops reading at the first record of one character or less.
@@ -210,11 +211,11 @@ internal class LocalNotification : MonoBehaviour
         instantiate.GetIDNow(ref id);
         instantiate.notificationID.Add(id, notification.Inst(id, delay, title, message));
 
-        AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName);
         // Delay goes from seconds to milliseconds. The colour is packed as 0xRRGGBB, so
         // (255,128,0) gives 16711680 + 32768 = 16744448.
-        if (notificationManager != null)
-            notificationManager.CallStatic("SetNotification", id, unityClass, delay * 1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "notify_icon_small", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
+        using (AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName))
+            if (notificationManager != null)
+                notificationManager.CallStatic("SetNotification", id, unityClass, delay * 1000, title, message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "notify_icon_small", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
     }
 
     public static void SendRepeatingNotification(int id, long delay, long timeout, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "")
@@ -223,11 +224,11 @@ internal class LocalNotification : MonoBehaviour
             return;
 
         instantiate.GetIDNow(ref id);
-        instantiate.notificationID.Add(id, notification.Inst(id, delay, title, message));
+        instantiate.notificationID.Add(id, notification.Inst(id, delay, title, message, true));
 
-        AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName);
-        if (notificationManager != null)
-            notificationManager.CallStatic("SetRepeatingNotification", id, unityClass, delay * 1000, title, message, message, timeout * 1000, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "notify_icon_small", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
+        using (AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName))
+            if (notificationManager != null)
+                notificationManager.CallStatic("SetRepeatingNotification", id, unityClass, delay * 1000, title, message, message, timeout * 1000, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "notify_icon_small", bgColor.r * 65536 + bgColor.g * 256 + bgColor.b);
     }
 
     public static void CancelNotification(int id)
@@ -241,9 +242,9 @@ internal class LocalNotification : MonoBehaviour
             instantiate.notificationID.Remove(id);
         }
 
-        AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName);
-        if (notificationManager != null)
-            notificationManager.CallStatic("CancelNotification", id);
+        using (AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName))
+            if (notificationManager != null)
+                notificationManager.CallStatic("CancelNotification", id);
     }
 
     public static void CancelAllNotification()

@@ -25,7 +25,7 @@ public class MainScript : MonoBehaviour {
     public TextAsset rocks;
     public TextAsset[] spec;
 
-    public DateTime DT = DateTime.Now;
+    public DateTime DT = DateTime.MinValue;
 
     public void getWindow(int id){
         GameCore.GetWindow((EnumBuild)id);

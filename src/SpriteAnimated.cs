@@ -13,9 +13,9 @@ public class SpriteAnimated : MonoBehaviour {
 	}
 	
 	public Sprite GetFrame(float time){
-		// Advances speed frames per second scaled to 60 Hz; with speed 15 and a 0.02 s step, 0.018
-		// frames are added per call.
-		frame += speed * time*Time.fixedDeltaTime*60;
+		// Advances speed frames per second; with speed 15 and a 0.02 s step, 0.3 frames are added
+		// per call.
+		frame += speed * time;
 		
 		if (Loop)
 			frame=frame%selfsprite.Length;

@@ -70,8 +70,8 @@ void Update() {
 
 public void BuyUp() {
 		// The gem price grows by one for every 90 timer units: a timer of 200 costs 1 + 200/90
-		// gems, and the cast below truncates that to 3.
-		if ( GameCore.gems >= 1 + buildNow.TimeIs.timer/90 ) {
+		// gems, truncated to 3.
+		if ( GameCore.gems >= (int)( 1 + buildNow.TimeIs.timer/90 ) ) {
 			GameCore.AddGems( -(int)( 1 + buildNow.TimeIs.timer / 90 ) );
 			buildNow.TimeIs.timer = 0;
 		} else OpenWindow( "ShopGems" );

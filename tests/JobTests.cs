@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
+using ClientService;
 using UnityEngine;
 using Xunit;
 
@@ -104,6 +106,8 @@ public class JobTests : GameTest
         Click("Close", 12);
         Assert.Equal("Camp", Host.SceneName);
         Assert.Equal(1, GameCore.rockOpen);
+        Cave(() => GameCore.rockOpen = GameCore.rockSel = 200); // a save past the last rock starts on the first
+        Assert.Equal("Rock 1.", Text("RockName"));
     }
 
     [Fact]
@@ -195,6 +199,8 @@ public class JobTests : GameTest
         Assert.Equal((4940UL, 5), (Coins, Gems));
         Assert.True(B("Mill").Up && !B("Mill").TimeIs.Done());
         Assert.False(On("ConvertGems"));
+        B("Mine").buildCost.lvl = 5; // 1,470,000 coins a gem, times 1.5 from 500 gems
+        Assert.InRange(GameCore.GemsToCoin(1500), 3.3e9, 3.31e9);
     }
 
     [Fact]
@@ -215,7 +221,6 @@ public class JobTests : GameTest
         try
         {
             Click("RateButton");
-            Go("MainScript").GetComponent<MainScript>().DT = DateTime.Now.AddSeconds(-10);
             Key(KeyCode.Escape);
             Assert.False(GameCore.Quit);
             Key(KeyCode.Escape);
@@ -311,6 +316,27 @@ public class JobTests : GameTest
             Assert.Equal((4321UL, 123.456), (Coins, GameCore.all_time_in_cave));
         }
         finally { srv.Stop(); File.Delete(saves); }
+        // A read that ends inside the next message keeps its start; after a drop the client connects again.
+        var raw = new TcpListener(System.Net.IPAddress.Loopback, 11000);
+        for (int i = 0; ; i++)
+            try { raw.Start(); break; }
+            catch (SocketException) when (i < 50) { Thread.Sleep(100); }
+        try
+        {
+            Assert.True(Client.Connect("127.0.0.1"));
+            var peer = raw.AcceptTcpClient();
+            byte[] b = System.Text.Encoding.Unicode.GetBytes("WAU\rGetData\r");
+            peer.GetStream().Write(b, 0, 13);
+            Assert.Equal("WAU", Client.TakeMess());
+            peer.GetStream().Write(b, 13, b.Length - 13);
+            Assert.Equal("GetData", Client.TakeMess());
+            peer.Client.LingerState = new LingerOption(true, 0);
+            peer.Close();
+            for (int i = 0; i < 20 && Client.Status(); i++) { Client.SendMess("1"); Thread.Sleep(50); }
+            Assert.True(Client.Connect("127.0.0.1"));
+            Client.Close();
+        }
+        finally { raw.Stop(); }
     }
 
     [Fact]
@@ -329,6 +355,17 @@ public class JobTests : GameTest
         for (int i = 0; i < 40 && !Logged("\nMill is built!"); i++) { Thread.Sleep(100); Host.RunFrames(1); }
         Assert.True(Logged("\nMill is built!"));
         Assert.False(Logged("Mine needs a repair!"));
+        // A repeating one is kept and never logged as due; a '?' in the text stays in its record.
+        var ln = typeof(GameCore).Assembly.GetType("LocalNotification");
+        ln.GetMethod("SendRepeatingNotification").Invoke(null, new object[] { 90, 0L, 60L, "Daily", "Every day", new Color32(0, 0, 0, 255), true, true, true, "" });
+        Host.RunFrames(3);
+        ln.GetMethod("SaveNotification").Invoke(null, null);
+        Assert.Contains("|Every day|True", PlayerPrefs.GetString("Notifications"));
+        Assert.False(Logged("\nEvery day"));
+        PlayerPrefs.SetString("Notifications", "7|" + DateTime.Now.AddSeconds(3) + "|Ready?|Come back?|False");
+        Host.Focus(true);
+        for (int i = 0; i < 40 && !Logged("Ready?\nCome back?"); i++) { Thread.Sleep(100); Host.RunFrames(1); }
+        Assert.True(Logged("Ready?\nCome back?"));
     }
 
     [Fact]

@@ -17,7 +17,9 @@ namespace ClientService
 
         private static NetworkStream serverStream;
 
+        // Text read after the last '\r', the start of the next message, kept for the next TakeMess.
         private static string mstrMessage;
+        private static System.Text.Decoder decoder = System.Text.Encoding.Unicode.GetDecoder();
 
         private static string IP;
         private static bool connected = false;
@@ -46,7 +48,7 @@ namespace ClientService
             {
 
                 Debug.Log("Соединение с сервером разорвано.");
-
+                Close();
             }
 
         }
@@ -71,20 +73,21 @@ namespace ClientService
 
 
         /// <summary>
-        /// Makes a single read and keeps everything up to the last '\r'. Returns null if no '\r'
-        /// arrived or the read failed, including a 1-second receive timeout.
+        /// Makes a single read and returns everything up to the last '\r'; the text after it is kept
+        /// for the next call. Returns null if no '\r' has arrived or the read failed, including a
+        /// 1-second receive timeout.
         /// </summary>
         public static string TakeMess()
         {
             try
             {
                 byte[] inStream = new byte[client.ReceiveBufferSize];
-                serverStream.Read(inStream, 0, (int)client.ReceiveBufferSize);
-                string retm = System.Text.Encoding.Unicode.GetString(inStream);
+                int count = serverStream.Read(inStream, 0, (int)client.ReceiveBufferSize);
+                char[] chars = new char[count];
+                string retm = mstrMessage + new string(chars, 0, decoder.GetChars(inStream, 0, count, chars, 0));
 
-                // The buffer is decoded in full, so the bytes not filled by the read become
-                // trailing characters, which this cut removes.
                 int len = retm.LastIndexOf('\r');
+                mstrMessage = retm.Substring(len + 1);
                 if (len == -1)
                 {
                     return null;
@@ -148,6 +151,8 @@ namespace ClientService
 
 
                     serverStream = client.GetStream();
+                    mstrMessage = string.Empty;
+                    decoder.Reset();
                     // The receive buffer is set to 2048 bytes, which caps how much a single
                     // TakeMess call can read.
                     client.ReceiveBufferSize = 2048;
@@ -164,6 +169,7 @@ namespace ClientService
             catch (Exception e)
             {
                 Debug.Log("Сервер не отвечает.");
+                client.Close();
                 connected = false;
             }
             return connected;

@@ -250,11 +250,12 @@ namespace UnityEngine
         public static void Vibrate() => Console.WriteLine("[Device] Vibrate");
     }
 
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         public readonly string className;
         public AndroidJavaClass(string className) { this.className = className; }
         public void CallStatic(string methodName, params object[] args) =>
             Console.WriteLine("[Android] " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+        public void Dispose() { }
     }
 }
