@@ -1254,7 +1254,7 @@ public static class GameCore
                 item.TimeIs.timer = 0f;
             }
         }
-        AddCoins((long)(SluiceProfCoins* Mathf.Min((float)result.TotalSeconds,86400*2)));
+        AddCoins((long)(SluiceProfCoins* Mathf.Clamp((float)result.TotalSeconds,0,86400*2)));
 
         char[] savedata = PlayerPrefs.GetString("RocksAndSett", string.Empty).ToCharArray();
         if ( savedata.Length > 0)

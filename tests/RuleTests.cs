@@ -264,7 +264,7 @@ public class RuleTests : GameTest
     [InlineData(48, true)]
     public void TimeTravel_LastSaveInTheFutureOpensMainMenu(double hours, bool travel)
     {
-        NoLesson();
+        Camp(); B("Sluice").buildSpecial[1].lvl = 1; GameCore.Save(); Reboot(); // 1 coin a second
         PlayerPrefs.SetString("LastData", DateTime.Now.AddHours(hours).ToString());
         PlayerPrefs.SetString("player_money", "500");
         Host.LoadScene("Camp"); Host.RunFrames(1);
