@@ -11,7 +11,7 @@ using Xunit;
 public class JobTests : GameTest
 {
     [Fact]
-    public void J01_Start_CreatesSaveShowsLessonThenLoadsLastSave()
+    public void Start_CreatesSaveShowsLessonThenLoadsLastSave()
     {
         Load("Camp");
         Assert.True(GameCore.initialized);
@@ -30,7 +30,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_Buildings_BuySkipOpenAndBuySpecial()
+    public void Buildings_BuySkipOpenAndBuySpecial()
     {
         Camp(); Coins = 150; Gems = 10;
         Click("Mill");
@@ -58,7 +58,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_CampTime_TimerLevelsUpSluicePaysHealthDecays()
+    public void CampTime_TimerLevelsUpSluicePaysHealthDecays()
     {
         Camp(); Coins = 100;
         B("Sluice").buildSpecial[1].lvl = 3; // 5 coins a second
@@ -77,7 +77,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_Cave_TapBreakStarsCoinsNextRockSwitchAndClose()
+    public void Cave_TapBreakStarsCoinsNextRockSwitchAndClose()
     {
         Cave();
         Assert.Equal(("Rock 1.", "100"), (Text("RockName"), Text("RockHP")));
@@ -111,7 +111,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_Artefacts_SpendOneForItsTimeThenStatsFallBack()
+    public void Artefacts_SpendOneForItsTimeThenStatsFallBack()
     {
         var g = Cave(() => GameCore.AddArtefact(3, 2));
         Assert.Equal("10", Text("DamText"));
@@ -132,7 +132,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_Saloon_BrowseBuyLevelHeroAndAchievement()
+    public void Saloon_BrowseBuyLevelHeroAndAchievement()
     {
         Camp();
         GooglePlayManager.Instance.UnlockedAchievements.Clear();
@@ -165,7 +165,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_Shops_GemPacksAndArtefacts()
+    public void Shops_GemPacksAndArtefacts()
     {
         Camp(); Gems = 5;
         Click("ShopButton");
@@ -186,7 +186,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_Exchange_SliderConvertsGemsThenCompletesPurchase()
+    public void Exchange_SliderConvertsGemsThenCompletesPurchase()
     {
         Camp(); Coins = 40; Gems = 10;
         Click("Mill"); Click("BuyButton");
@@ -204,7 +204,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_Menu_TogglesFadeSoundStoreLinkAndDoubleEscapeQuits()
+    public void Menu_TogglesFadeSoundStoreLinkAndDoubleEscapeQuits()
     {
         Camp(); Run(2);
         AudioSource snd = Go("Sound").GetComponent<AudioSource>(), music = Go("Music").GetComponent<AudioSource>();
@@ -235,7 +235,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_Statistics_WindowShowsTotals()
+    public void Statistics_WindowShowsTotals()
     {
         Camp();
         GameCore.all_time_in_game = 90061; GameCore.all_click = 1234; GameCore.all_stars = 7;
@@ -250,7 +250,7 @@ public class JobTests : GameTest
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J11_Tutorial_CampLessonStepsToTheEnd(bool exchange)
+    public void Tutorial_CampLessonStepsToTheEnd(bool exchange)
     {
         Load("Camp"); Coins = exchange ? 40UL : 100UL;
         Assert.True(On("HintStart") && !On("TutBuyMillHint"));
@@ -273,7 +273,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_SaveLoad_OnFocusLossAndGain()
+    public void SaveLoad_OnFocusLossAndGain()
     {
         Camp(); Coins = 777;
         Host.Focus(false);
@@ -284,7 +284,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_ServerSync_SaveComesBackAfterRestartAndSalePricesShow()
+    public void ServerSync_SaveComesBackAfterRestartAndSalePricesShow()
     {
         string saves = PrefsFile + ".saves", id = "t" + Guid.NewGuid().ToString("N"); // the client's port is fixed: 11000
         GameServer Serve(int sale, params string[] prices)
@@ -340,7 +340,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_Notifications_ScheduledOnSaveRestoredOnLoadLoggedWhenDue()
+    public void Notifications_ScheduledOnSaveRestoredOnLoadLoggedWhenDue()
     {
         Camp(); Coins = 100;
         Click("Mill"); Click("BuyButton");
@@ -369,7 +369,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_SaleCountdown_ShownWhileSaleRunsAndEnds()
+    public void SaleCountdown_ShownWhileSaleRunsAndEnds()
     {
         Camp();
         Assert.False(On("SaleShop"));
@@ -386,7 +386,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_DebugPanel_MenuKeyAddsGemsCoinsAndExportsRocks()
+    public void DebugPanel_MenuKeyAddsGemsCoinsAndExportsRocks()
     {
         Camp(); Gems = 0;
         Key(KeyCode.Menu, 3);
@@ -401,7 +401,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_LogViewer_ShowButtonAddsTheLogDrawing()
+    public void LogViewer_ShowButtonAddsTheLogDrawing()
     {
         Camp();
         Assert.Contains("Show", Host.GuiLabels);
@@ -413,7 +413,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18_Feedback_CampComponentsReact()
+    public void Feedback_CampComponentsReact()
     {
         Camp(); Coins = 100;
         var ramp = Go("RampSpike").GetComponent<SpriteRenderer>();
