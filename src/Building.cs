@@ -93,8 +93,7 @@ public class Building : MonoBehaviour
     {
         // butplay records that the timer was seen running, so the finish animation and the
         // tutorial event fire once, on the first tick after it ends.
-        bool a = timeUP.timerBuild.Done();
-        if(a)
+        if(timeUP.timerBuild.Done())
         {
             if(butplay)
             {
@@ -118,13 +117,13 @@ public class Building : MonoBehaviour
 
         // The level is clamped to the last sprite, so higher levels reuse it. For example, level 5
         // with 3 sprites shows selfsprite[2].
-        sprR.sprite = selfsprite[Mathf.Min((int)SelfBuild.GetLVL(), selfsprite.Length - 1)];
+        sprR.sprite = selfsprite[Mathf.Min(SelfBuild.GetLVL(), selfsprite.Length - 1)];
         // Only the object whose index equals the level stays active; null slots are left alone.
         for (var i = 0; i < lvlobjects.Length; i++)
         {
             if (lvlobjects[i] != null)
             {
-                if (i == (int)SelfBuild.GetLVL())
+                if (i == SelfBuild.GetLVL())
                 {
                     lvlobjects[i].SetActive(true);
                 }else

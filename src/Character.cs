@@ -130,7 +130,7 @@ public class SkillLVL {
 		charstatsDef[ 8 ] = AutoClick;
 		cost = costCoins;
 		costGems = gemsCost;
-		LoadInfo( GameCore.GetLangHash( "Character_" + Name ).ToString() , GameCore.GetLangHash( "Character_" + Name + "_Info" ).ToString() );
+		LoadInfo( GameCore.GetLangHash( "Character_" + Name ) , GameCore.GetLangHash( "Character_" + Name + "_Info" ) );
 		idName = Name;
 	}
 
@@ -210,8 +210,7 @@ public class SkillLVL {
 	}
 
 	public float scaleExp() {
-		float Lvl = skillLVL * skillMaxLVL;
-		return Lvl;
+		return skillLVL * skillMaxLVL;
 	}
 
 	public int skillMaxLVL = 1;

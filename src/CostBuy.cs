@@ -8,7 +8,7 @@ using System;
 public class CostBuy {
 	public CostBuy(string Name, string NameBuy, string NameCost, Color colororig, Color colorsale) {
 		name = Name;
-		costOrig = PlayerPrefs.GetString(Name,GameCore.GetLangHash( Name ).ToString());
+		costOrig = PlayerPrefs.GetString(Name,GameCore.GetLangHash( Name ));
 		InfoCost =	String.Format( GameCore.GetLangHash( NameBuy ), GameCore.GetLangHash( NameCost ), GameCore.GetLangHash( "ShopCout" ) );
 		icoland = GameCore.GetLangHash( "IcoLand" );
 		colorOrig = colororig;

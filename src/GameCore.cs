@@ -933,7 +933,7 @@ public static class GameCore
                 LocalNotification.SendNotification(i, 
                     Mathf.CeilToInt(item.TimeIs.timer),
                     "Money Mine Clicker",
-                    string.Format(GetLangHash("BuildComplited").ToString(),GetLangHash(item.name).ToString()),
+                    string.Format(GetLangHash("BuildComplited"),GetLangHash(item.name)),
                     new Color32(0xff, 0x44, 0x44, 255), 
                     true, 
                     false, 
@@ -944,7 +944,7 @@ public static class GameCore
                 LocalNotification.SendNotification(i+buildes.Length,
                 Mathf.CeilToInt(item.TimeIs.timer + (item.Health-item.HealthDay*0.25f)),
                 "Money Mine Clicker",
-                string.Format(GetLangHash("BuildAlarm1").ToString(), GetLangHash(item.name).ToString()),
+                string.Format(GetLangHash("BuildAlarm1"), GetLangHash(item.name)),
                 new Color32(0xff, 0x44, 0x44, 255),
                 true,
                 false,
@@ -1115,8 +1115,8 @@ public static class GameCore
         if(result.TotalHours < -1.0)
         {
             Debug.LogWarning("DETECTED TIME TRAVEL!!!");
-            Debug.Log(string.Format(GetLangHash("TIMETRAVEL").ToString(), dataLast.ToString()));
-            AndroidToast.ShowToastNotification(string.Format(GetLangHash("TIMETRAVEL").ToString(), dataLast.ToString()), 5);
+            Debug.Log(string.Format(GetLangHash("TIMETRAVEL"), dataLast.ToString()));
+            AndroidToast.ShowToastNotification(string.Format(GetLangHash("TIMETRAVEL"), dataLast.ToString()), 5);
 
             if (Application.loadedLevelName != "MainMenu")
                 Application.LoadLevel("MainMenu");

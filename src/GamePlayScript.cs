@@ -178,7 +178,7 @@ public class GamePlayScript : MonoBehaviour {
         // i equals Count only when the loop found no free entry. Without this check g would stay
         // null.
         if (i == DpsPointObj.Count) {
-            g = Instantiate(DpsPoint,pos, Quaternion.Euler(0f,0f,0f)) as GameObject;
+            g = Instantiate(DpsPoint,pos, Quaternion.Euler(0f,0f,0f));
             DpsPointObj.Add(g);
         }
 
@@ -682,7 +682,7 @@ public class GamePlayScript : MonoBehaviour {
         PrcAnimArtSet.enabled = true;
         PrcAnimArtSet.FolowTo = Artefacts[id-1].transform;
         ArtRendSpr.sprite = SpriteArt[id-1];
-        artTextMesh.text = GameCore.GetLangHash(artName[id - 1]).ToString();
+        artTextMesh.text = GameCore.GetLangHash(artName[id - 1]);
         artDrop.SetActive(true);
         GameCore.AddArtefact(id);
         GameCore.artTime = ArtefactTimeD;
@@ -725,7 +725,6 @@ public class GamePlayScript : MonoBehaviour {
     void FixedUpdate()
     {
         GameCore.Update();
-        float sizeqkv = UnityEngine.Time.fixedDeltaTime;
 
         // The offset is applied, then inverted and damped by 0.8 each step, so the rock oscillates
         // back to rest. The magnitude is capped at 6.
@@ -736,16 +735,16 @@ public class GamePlayScript : MonoBehaviour {
         qpow *= v.z;
 
         /* Работа от таймера */
-        if (GameCore.artTime > 0){ GameCore.artTime -= sizeqkv; }
+        if (GameCore.artTime > 0){ GameCore.artTime -= UnityEngine.Time.fixedDeltaTime; }
         // When the artefact timer runs out, stats fall back to the neutral artefact in the same
         // step.
-        if (ArtefactTimeWork > 0){ ArtefactTimeWork -= sizeqkv;
+        if (ArtefactTimeWork > 0){ ArtefactTimeWork -= UnityEngine.Time.fixedDeltaTime;
         }else if (ArtefactOn){
             artefact = GameCore.GetArtefact(0);
             LoadDefParam();
             ArtefactOn = false;
         }
-        if (GameCore.gemsTime > 0){ GameCore.gemsTime -= sizeqkv; }
+        if (GameCore.gemsTime > 0){ GameCore.gemsTime -= UnityEngine.Time.fixedDeltaTime; }
         // Eases the health bar width toward a value between 42 and 295 pixels, in proportion to
         // the HP left.
         stemp.x += ((42f + 253f * ((float)rock.HP / (float)rockArrow.HP)) - stemp.x)/4f;

@@ -73,7 +73,7 @@ public class ShopAndArtefats : WindowControl {
 			
 			textMesh[0].text=GameCore.GetLangHash("Shop");
 			
-			textMesh[1].text=string.Format( GameCore.GetLangHash("ShopBuy1"),GameCore.GetLangHash("Cost1").ToString(),Cout);
+			textMesh[1].text=string.Format( GameCore.GetLangHash("ShopBuy1"),GameCore.GetLangHash("Cost1"),Cout);
 			textMesh[2].text=PlayerPrefs.GetString("ShopCost1", GameCore.GetLangHash("ShopCost1"));
 			
 			textMesh[3].text=string.Format(GameCore.GetLangHash("ShopBuy2"),GameCore.GetLangHash("Cost2"),Cout);

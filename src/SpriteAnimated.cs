@@ -21,7 +21,7 @@ public class SpriteAnimated : MonoBehaviour {
 			frame=frame%selfsprite.Length;
 		else
 			if (frame>=selfsprite.Length)
-				frame=(float)selfsprite.Length-1;
+				frame=selfsprite.Length-1;
 		
 		return selfsprite[(int)frame];
 	}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Net.Sockets;
-using System.Threading;
 
 namespace ClientService
 {
@@ -82,7 +81,7 @@ namespace ClientService
             try
             {
                 byte[] inStream = new byte[client.ReceiveBufferSize];
-                int count = serverStream.Read(inStream, 0, (int)client.ReceiveBufferSize);
+                int count = serverStream.Read(inStream, 0, client.ReceiveBufferSize);
                 char[] chars = new char[count];
                 string retm = mstrMessage + new string(chars, 0, decoder.GetChars(inStream, 0, count, chars, 0));
 
@@ -129,20 +128,11 @@ namespace ClientService
 
                     Debug.Log("Client Started");
                     IAsyncResult result = client.BeginConnect(serverIP, 11000, null, null);
-                    WaitHandle connectWait = result.AsyncWaitHandle;
-                    try
+                    if (!result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(3), false))
                     {
-                        if (!result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(3), false))
-                        {
-                            client.Close();
+                        client.Close();
 
-                            throw new TimeoutException();
-                        }
-
-                    }
-                    finally
-                    {
-
+                        throw new TimeoutException();
                     }
 
 
