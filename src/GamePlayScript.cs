@@ -398,7 +398,7 @@ public class GamePlayScript : MonoBehaviour {
         // the multiplier index toward the start of coinLVL. For example, mine level 5 in band 0
         // gives index 0, so the multiplier is 0.1. At mine level 1 the index is clamped to 4,
         // giving 1.0.
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < coinLVLRock.Length; i++) {
             
             if (GameCore.rockSel < coinLVLRock[i]){
                 rock.cost = Mathf.CeilToInt(rock.cost*coinLVL[Mathf.Min(i + (5 - thisLVLMain),4)]);

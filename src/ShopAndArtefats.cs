@@ -15,8 +15,8 @@ public class ShopAndArtefats : WindowControl {
 
 	void BuyShop(int id){
 
-		// Shop purchase ids begin at 6 in EnumBuy, so button 0 maps to the seventh entry.
-		GameCore.Buy((EnumBuy)(6 + id));
+		// Button 0 buys Shop1, the first gem pack.
+		GameCore.Buy(EnumBuy.Shop1 + id);
 	}
 
 	void ReText(){
