@@ -53,7 +53,7 @@ internal class LocalNotification : MonoBehaviour
                 // Update runs inside the coroutine's loop over notificationID, so the id is queued
                 // in RemoveNM and removed on the next pass instead of here, which would break that
                 // loop.
-                instantiate.RemoveNM.Add(this.id);
+                instance.RemoveNM.Add(this.id);
             }
         }
         public override string ToString()
@@ -79,7 +79,7 @@ internal class LocalNotification : MonoBehaviour
         {
             foreach (int id in RemoveNM)
             {
-                instantiate.notificationID.Remove(id);
+                instance.notificationID.Remove(id);
             }
             RemoveNM.Clear();
 
@@ -95,25 +95,25 @@ internal class LocalNotification : MonoBehaviour
     }
 
     #region Static
-    private static LocalNotification instantiate;
+    private static LocalNotification instance;
 
     public static bool Init()
     {
-        if (instantiate == null)
+        if (instance == null)
         {
             GameObject obj = GameObject.Find("Notifications");
             if (obj != null)
             {
-                instantiate = obj.GetComponent<LocalNotification>();
+                instance = obj.GetComponent<LocalNotification>();
             }
 
-            if (instantiate == null)
+            if (instance == null)
             {
-                instantiate = new GameObject("Notifications").AddComponent<LocalNotification>();
+                instance = new GameObject("Notifications").AddComponent<LocalNotification>();
             }
 
-            instantiate.StartCoroutine(instantiate.NotificationCoroutine());
-            DontDestroyOnLoad(instantiate.gameObject);
+            instance.StartCoroutine(instance.NotificationCoroutine());
+            DontDestroyOnLoad(instance.gameObject);
             return true;
         }
 
@@ -135,11 +135,11 @@ internal class LocalNotification : MonoBehaviour
 
     public static void SaveNotification()
     {
-        if (instantiate == null)
+        if (instance == null)
             return;
 
         string notificationsdata = string.Empty;
-        foreach (KeyValuePair<int, notification> a in instantiate.notificationID)
+        foreach (KeyValuePair<int, notification> a in instance.notificationID)
         {
             // '?' separates records, and LoadNotification splits on the one after each record's
             // closing True or False. The trailing one is trimmed below.
@@ -172,7 +172,7 @@ internal class LocalNotification : MonoBehaviour
                 // Only notifications still in the future are restored. Expired ones are dropped.
                 if ((System.DateTime.Now - nl.timeEnd).TotalSeconds < 0)
                 {
-                    instantiate.notificationID.Add(nl.id, nl);
+                    instance.notificationID.Add(nl.id, nl);
                 }
             }
 
@@ -203,13 +203,13 @@ internal class LocalNotification : MonoBehaviour
 
     public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "")
     {
-        if (instantiate == null)
+        if (instance == null)
             return;
 
         // id is reassigned only in this local copy, so the caller is not told the id actually
         // used.
-        instantiate.GetIDNow(ref id);
-        instantiate.notificationID.Add(id, notification.Inst(id, delay, title, message));
+        instance.GetIDNow(ref id);
+        instance.notificationID.Add(id, notification.Inst(id, delay, title, message));
 
         // Delay goes from seconds to milliseconds. The colour is packed as 0xRRGGBB, so
         // (255,128,0) gives 16711680 + 32768 = 16744448.
@@ -220,11 +220,11 @@ internal class LocalNotification : MonoBehaviour
 
     public static void SendRepeatingNotification(int id, long delay, long timeout, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "")
     {
-        if (instantiate == null)
+        if (instance == null)
             return;
 
-        instantiate.GetIDNow(ref id);
-        instantiate.notificationID.Add(id, notification.Inst(id, delay, title, message, true));
+        instance.GetIDNow(ref id);
+        instance.notificationID.Add(id, notification.Inst(id, delay, title, message, true));
 
         using (AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName))
             if (notificationManager != null)
@@ -233,13 +233,13 @@ internal class LocalNotification : MonoBehaviour
 
     public static void CancelNotification(int id)
     {
-        if (instantiate == null)
+        if (instance == null)
             return;
 
         // The plugin cancel is still sent for ids not in the local record.
-        if (instantiate.notificationID.ContainsKey(id))
+        if (instance.notificationID.ContainsKey(id))
         {
-            instantiate.notificationID.Remove(id);
+            instance.notificationID.Remove(id);
         }
 
         using (AndroidJavaClass notificationManager = new AndroidJavaClass(fullClassName))
@@ -249,21 +249,21 @@ internal class LocalNotification : MonoBehaviour
 
     public static void CancelAllNotification()
     {
-        if (instantiate == null)
+        if (instance == null)
             return;
 
         // Keys are copied into RemoveNM first because CancelNotification removes entries from
         // notificationID, which cannot change while it is being enumerated.
-        foreach (KeyValuePair<int, notification> not in instantiate.notificationID)
+        foreach (KeyValuePair<int, notification> not in instance.notificationID)
         {
-            instantiate.RemoveNM.Add(not.Key);
+            instance.RemoveNM.Add(not.Key);
         }
 
-        foreach (int idi in instantiate.RemoveNM)
+        foreach (int idi in instance.RemoveNM)
         {
             CancelNotification(idi);
         }
 
-        instantiate.RemoveNM.Clear();
+        instance.RemoveNM.Clear();
     }
 }
