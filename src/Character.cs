@@ -135,20 +135,20 @@ public class SkillLVL {
 	}
 
 	public void AddSkill( float DamagePower , float CriticalDamage , float CriticalTime , float ArtefactDamage , float ArtefactTime , float GemsChance , float GemsTime , float AutoMoney , float AutoClick , int LVLClicks , int CostClick , int GemsUp ) {
-		SkillLVL f = new SkillLVL();
-		f.charstatsSkill[ 0 ] = DamagePower;
-		f.charstatsSkill[ 1 ] = CriticalDamage;
-		f.charstatsSkill[ 2 ] = CriticalTime;
-		f.charstatsSkill[ 3 ] = ArtefactDamage;
-		f.charstatsSkill[ 4 ] = ArtefactTime;
-		f.charstatsSkill[ 5 ] = GemsChance;
-		f.charstatsSkill[ 6 ] = GemsTime;
-		f.charstatsSkill[ 7 ] = AutoMoney;
-		f.charstatsSkill[ 8 ] = AutoClick;
-		f.clickCost = CostClick;
-		f.gemsCost = GemsUp;
-		f.clicks = LVLClicks;
-		skills.Add( f );
+		SkillLVL skill = new SkillLVL();
+		skill.charstatsSkill[ 0 ] = DamagePower;
+		skill.charstatsSkill[ 1 ] = CriticalDamage;
+		skill.charstatsSkill[ 2 ] = CriticalTime;
+		skill.charstatsSkill[ 3 ] = ArtefactDamage;
+		skill.charstatsSkill[ 4 ] = ArtefactTime;
+		skill.charstatsSkill[ 5 ] = GemsChance;
+		skill.charstatsSkill[ 6 ] = GemsTime;
+		skill.charstatsSkill[ 7 ] = AutoMoney;
+		skill.charstatsSkill[ 8 ] = AutoClick;
+		skill.clickCost = CostClick;
+		skill.gemsCost = GemsUp;
+		skill.clicks = LVLClicks;
+		skills.Add( skill );
 	}
 
 	public string Information {
@@ -177,10 +177,7 @@ public class SkillLVL {
 		}
 	}
 	
-	/// <summary>
-	/// The name reads backwards: this is true when the player cannot afford the next click.
-	/// </summary>
-	public bool CanBuySkill {
+	public bool CannotAffordSkill {
 		get {
 			return (ulong)Moneycost > GameCore.GetCoins();
 		}
@@ -254,7 +251,7 @@ public class SkillLVL {
 	}
 
 	public bool canBuySkillMoney() {
-		return ! ( MaxLVL || CanBuySkill );
+		return ! ( MaxLVL || CannotAffordSkill );
 	}
 
 	public bool nextlvl() {
@@ -274,16 +271,16 @@ public class SkillLVL {
 	}
 
 	public void Upgrade( ref bool bt ) {
-		if ( CanBuySkill || MaxLVL ) {
+		if ( CannotAffordSkill || MaxLVL ) {
 			if ( !MaxLVL ) Window_Controller.Instance.OpenWindow( "ConvertGems" );
 		} else {
 			// Each paid click adds one clicks-th of a tier.
 			skillLVL += 1f / skilllvlNow.clicks;
 			GameCore.AddCoins( -Moneycost );
-			int boef = (int)( skillThisLVL + 1 );
+			int nextTier = (int)( skillThisLVL + 1 );
 			CalcCost();
 			// bt is set true when this click completed a tier.
-			bt = ( (int)skillThisLVL == boef );
+			bt = ( (int)skillThisLVL == nextTier );
 		}
 	}
 
