@@ -295,7 +295,7 @@ public static class GameCore
 
     public static int GetBuy(EnumBuy id)
     {
-        int lvl = 0;
+        int cost = 0;
 
         switch (id)
         {
@@ -303,48 +303,48 @@ public static class GameCore
                 if (activeBuildParent != null)
                 {
                     if (activeBuild.buildCost.lvl < activeBuildParent.buildCost.lvl)
-                        lvl = activeBuild.GetBuildCost();
+                        cost = activeBuild.GetBuildCost();
                 }
                 else
-                    lvl = activeBuild.GetBuildCost();
+                    cost = activeBuild.GetBuildCost();
                 break;
             case EnumBuy.Special1:
-                lvl = activeBuild.GetSpecCost(0);
+                cost = activeBuild.GetSpecCost(0);
                 break;
             case EnumBuy.Special2:
-                lvl = activeBuild.GetSpecCost(1);
+                cost = activeBuild.GetSpecCost(1);
                 break;
             case EnumBuy.Special3:
-                lvl = activeBuild.GetSpecCost(2);
+                cost = activeBuild.GetSpecCost(2);
                 break;
         }
-        return lvl;
+        return cost;
     }
     public static bool CanBuy(EnumBuy id)
     {
-        bool lvl = false;
+        bool canBuy = false;
         switch (id)
         {
             case EnumBuy.Build:
                 if (activeBuildParent != null)
                 {
                     if (activeBuild.buildCost.lvl < activeBuildParent.buildCost.lvl)
-                        lvl = activeBuild.GetCanBuy(0);
+                        canBuy = activeBuild.GetCanBuy(0);
                 }
                 else
-                    lvl = activeBuild.GetCanBuy(0);
+                    canBuy = activeBuild.GetCanBuy(0);
                 break;
             case EnumBuy.Special1:
-                lvl = activeBuild.GetCanBuy(1);
+                canBuy = activeBuild.GetCanBuy(1);
                 break;
             case EnumBuy.Special2:
-                lvl = activeBuild.GetCanBuy(2);
+                canBuy = activeBuild.GetCanBuy(2);
                 break;
             case EnumBuy.Special3:
-                lvl = activeBuild.GetCanBuy(3);
+                canBuy = activeBuild.GetCanBuy(3);
                 break;
         }
-        return lvl;
+        return canBuy;
     }
 
     public static bool Buy(EnumBuy id)
@@ -666,7 +666,7 @@ public static class GameCore
             Debug.Log("Ошибка ответа сервера:" + ex);
         }
     }
-    private static string testing = "gameserver.example";
+    private static string defaultServer = "gameserver.example";
     public static bool isconnectedretry = true;
     public static bool SaveTest()
     {
@@ -678,7 +678,7 @@ public static class GameCore
 #region Soft Server
             try
             {
-                if (Client.Connect(PlayerPrefs.GetString("Server", testing)))
+                if (Client.Connect(PlayerPrefs.GetString("Server", defaultServer)))
                 {
                     Debug.Log("Соединяю.");
                     string mass = Client.TakeMess();
@@ -1292,17 +1292,17 @@ public static class GameCore
         List<RockInfo> info = new List<RockInfo>();
         string[] strings = txt.text.Split(new char[] { '\n' });
         string[] part;//для секции
-        RockInfo tempBuild;
+        RockInfo rock;
 
         for (int i = 1; i < strings.Length; i++)
         {
             if (strings[i].Length < 1) break;
             part = strings[i].Split(new char[] { ';' });
-            tempBuild = new RockInfo();
-            tempBuild.Name = part[0];
-            tempBuild.HP = int.Parse(part[1]); tempBuild.armor = int.Parse(part[2]);
-            tempBuild.cost = int.Parse(part[3]); tempBuild.gemsDrop = int.Parse(part[4]);
-            info.Add(tempBuild);
+            rock = new RockInfo();
+            rock.Name = part[0];
+            rock.HP = int.Parse(part[1]); rock.armor = int.Parse(part[2]);
+            rock.cost = int.Parse(part[3]); rock.gemsDrop = int.Parse(part[4]);
+            info.Add(rock);
         }
         rockCout = info.Count;
         return info.ToArray();
