@@ -124,7 +124,7 @@ public class GamePlayScript : MonoBehaviour {
     float StarsTime = 1f;
     bool ArtefactOn = false;
 
-    Vector2 stemp = new Vector2(42f,33f);
+    Vector2 hpBarSize = new Vector2(42f,33f);
 
     float alphaBlack = 1f;
     public Image frontBlack;
@@ -147,8 +147,8 @@ public class GamePlayScript : MonoBehaviour {
     public TextAsset rocks;
     public TextAsset[] spec;
     /*=======================*/
-    int rn1;
-    int rn3;
+    int lastArtId;
+    int artRepeats;
     /// <summary>
     /// Fades the black overlay toward progress + 0.1. Once progress reaches 0.9 the target is above
     /// 0.9, so it unsubscribes and lets the async load finish. This relies on progress being
@@ -657,10 +657,10 @@ public class GamePlayScript : MonoBehaviour {
                 // Picks an artefact id from 1 to 3. If the same id comes up more than 3 times in a
                 // row, it is rotated to the next id.
                 int rnd = Random.Range(1, 4);
-                if (rn1 == rnd) {
-                    if (++rn3 > 2) { rnd = 1 + rnd % 3; }
+                if (lastArtId == rnd) {
+                    if (++artRepeats > 2) { rnd = 1 + rnd % 3; }
                 } else {
-                    rn1 = rnd; rn3 = 0;
+                    lastArtId = rnd; artRepeats = 0;
                 }
                 dropArtf(rnd);
                 brokeForArt = 0;
@@ -747,8 +747,8 @@ public class GamePlayScript : MonoBehaviour {
         if (GameCore.gemsTime > 0){ GameCore.gemsTime -= UnityEngine.Time.fixedDeltaTime; }
         // Eases the health bar width toward a value between 42 and 295 pixels, in proportion to
         // the HP left.
-        stemp.x += ((42f + 253f * ((float)rock.HP / (float)rockArrow.HP)) - stemp.x)/4f;
-        HBar.sizeDelta = stemp;
+        hpBarSize.x += ((42f + 253f * ((float)rock.HP / (float)rockArrow.HP)) - hpBarSize.x)/4f;
+        HBar.sizeDelta = hpBarSize;
 
         //тест крита
         if (critTime < 0 && showine){ showine = false; critRand(); critTimeHide = critTimeHideDef; }
