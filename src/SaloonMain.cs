@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using System.Security.Permissions;
 using UnityEngine.UI;
 using System.Linq;
 using SA.Common.Models;

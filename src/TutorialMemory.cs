@@ -1,7 +1,5 @@
 using UnityEngine;
-using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using System.Security.Permissions;
 
 public class TutorialMemory : MonoBehaviour {
 	
