@@ -1412,7 +1412,7 @@ public static class GameCore
         }
     }
 
-    #region CharacterGetter
+    #region RockGetter
     public static RockInfo GetRock(int id)
     {
         return bdRock[id % bdRock.Length];
