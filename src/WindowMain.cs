@@ -20,9 +20,8 @@ public class WindowMain : MonoBehaviour {
 		Set(0, GameCore.GetLangHash(b.name));
 		Set(1, b.GetLVL().ToString());
 		Set(2, N(b.HPScale < 0.7 ? b.RepairCost() : b.GetBuildCost()));
-		// Same gem price as Window_Controller.BuyUp charges.
 		float t = b.TimeIs.timer;
-		Set(3, t > 0 ? System.TimeSpan.FromSeconds(Mathf.Ceil(t)) + "  " + (int)(1 + t / 90) : "");
+		Set(3, t > 0 ? System.TimeSpan.FromSeconds(Mathf.Ceil(t)) + "  " + Window_Controller.BuyUpPrice(b) : "");
 		for (int i = 0; b.buildSpecial != null && i < b.buildSpecial.Length; i++)
 			Set(4 + i, b.GetSpecLvl(i) + "\n" + N(b.GetSpecCost(i)));
 	}

@@ -68,11 +68,16 @@ void Update() {
 		backgroundImage.color = Color.Lerp( new Color( 0, 0, 0, 0 ), colorBack, lerpcolor );
 	}
 
+	// The gem price grows by one for every 90 timer units: a timer of 200 costs 1 + 200/90
+	// gems, truncated to 3.
+	public static int BuyUpPrice(build b) {
+		return (int)( 1 + b.TimeIs.timer / 90 );
+	}
+
 public void BuyUp() {
-		// The gem price grows by one for every 90 timer units: a timer of 200 costs 1 + 200/90
-		// gems, truncated to 3.
-		if ( GameCore.gems >= (int)( 1 + buildNow.TimeIs.timer/90 ) ) {
-			GameCore.AddGems( -(int)( 1 + buildNow.TimeIs.timer / 90 ) );
+		int price = BuyUpPrice( buildNow );
+		if ( GameCore.gems >= price ) {
+			GameCore.AddGems( -price );
 			buildNow.TimeIs.timer = 0;
 		} else OpenWindow( "ShopGems" );
 	}
