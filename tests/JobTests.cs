@@ -7,7 +7,7 @@ using ClientService;
 using UnityEngine;
 using Xunit;
 
-// One test per job of DESIGN.md, driving the scenes that play/ builds.
+// One test per job of the game, driving the scenes that play/ builds.
 public class JobTests : GameTest
 {
     [Fact]
